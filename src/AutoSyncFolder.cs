@@ -124,6 +124,7 @@ namespace AutoSync
 
       public void DestroyThisObject()
       {
+         localWatcher.EnableRaisingEvents = false;
          localWatcher = null;
          ftpClient = null;
       }
@@ -145,7 +146,6 @@ namespace AutoSync
       {
          //-- Init FileSystemWatcher
          localWatcher = new FileSystemWatcher(localPath);
-         localWatcher.EnableRaisingEvents = true;
          localWatcher.Created += new FileSystemEventHandler(localWatcher_Created);
          localWatcher.Deleted += new FileSystemEventHandler(localWatcher_Deleted);
          localWatcher.Renamed += new RenamedEventHandler(localWatcher_Renamed);
@@ -160,6 +160,7 @@ namespace AutoSync
          ftpClient.TransferType = FTPTransferType.BINARY;
          ftpClient.DebugResponses(false);
          ftpClient.Chdir(remotePath);
+         localWatcher.EnableRaisingEvents = true;
       }
 
       /// <summary>
@@ -176,7 +177,6 @@ namespace AutoSync
 
          //-- Init FileSystemWatcher
          localWatcher = new FileSystemWatcher(localPath);
-         localWatcher.EnableRaisingEvents = true;
          localWatcher.Created += new FileSystemEventHandler(localWatcher_Created);
          localWatcher.Deleted += new FileSystemEventHandler(localWatcher_Deleted);
          localWatcher.Renamed += new RenamedEventHandler(localWatcher_Renamed);
@@ -189,6 +189,7 @@ namespace AutoSync
          ftpClient.TransferType = FTPTransferType.BINARY;
          ftpClient.DebugResponses(false);
          ftpClient.Chdir(_remotePath);
+         localWatcher.EnableRaisingEvents = true;
       }
 
       /// <summary>
