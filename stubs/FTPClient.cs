@@ -6,7 +6,6 @@
 //               handed to NuGet's FluentFTP.  Every failure throws.
 //*****************************************************************************
 
-using System;
 using System.Net;
 using FluentFTP;
 using FluentFTP.Exceptions;
@@ -44,7 +43,6 @@ namespace FTP
             }
          }
       }
-
       #endregion
 
       #region Local Functions
