@@ -125,7 +125,9 @@ namespace AutoSync
       public void DestroyThisObject()
       {
          localWatcher.EnableRaisingEvents = false;
+         localWatcher.Dispose();
          localWatcher = null;
+         ftpClient.Quit();
          ftpClient = null;
       }
 
@@ -243,6 +245,8 @@ namespace AutoSync
                try
                {
                   myNode.BackColor = Color.Yellow;
+                  //-- The remote copy is kept while the local file cannot be read for the upload.
+                  File.OpenRead(e.FullPath).Close();
                   //-- No invoke because there is a problem with rename and create files.
                   ftpClient.Delete(e.FullPath.Replace(LocalPath, "").Replace("\\", "/"));
                }
@@ -291,8 +295,15 @@ namespace AutoSync
       {
          //-- Rename File with FTP Command
          Console.WriteLine("Trying to rename: " + e.OldFullPath.Replace(localPath, "").Replace("\\", "/") + " To " + e.FullPath.Replace(localPath, "").Replace("\\", "/"));
-         // Both names are mapped the same way as uploads.
-         ftpClient.Rename(e.OldFullPath.Replace(localPath, "").Replace("\\", "/"), e.FullPath.Replace(localPath, "").Replace("\\", "/"));
+         try
+         {
+            // Both names are mapped the same way as uploads.
+            ftpClient.Rename(e.OldFullPath.Replace(localPath, "").Replace("\\", "/"), e.FullPath.Replace(localPath, "").Replace("\\", "/"));
+         }
+         catch
+         {
+            Console.WriteLine("Cannot rename file or directory.  Check to make sure it exists");
+         }
       }
 
       private void localWatcher_Deleted(object sender, FileSystemEventArgs e)

@@ -96,6 +96,12 @@ namespace FTP
             ftp.Rename(from, to);
       }
 
+      public void Quit()
+      {
+         lock (ftp)
+            ftp.Disconnect();
+      }
+
       public void Mkdir(string dir)
       {
          Send("MKD " + dir);

@@ -9,6 +9,7 @@ using System;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
@@ -93,6 +94,16 @@ namespace AutoSync.Tests
          return asf;
       }
 
+      //-- The FTP sessions open from this machine to port 21.
+      static int Sessions()
+      {
+         int n = 0;
+         foreach (TcpConnectionInformation c in IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpConnections())
+            if (c.RemoteEndPoint.Port == 21 && c.State == TcpState.Established)
+               n++;
+         return n;
+      }
+
       static Control Find(Form form, string name)
       {
          return form.Controls.Find(name, true)[0];
@@ -119,6 +130,19 @@ namespace AutoSync.Tests
          WaitFor(() => Remote("changed.txt") == "changed" && asf.Status == "OK");
          Assert.Equal(Color.Yellow, asf.getTreeNode().BackColor);
          Assert.Equal("changed.txt", asf.getTreeNode().Nodes[0].Text);
+
+         //-- A changed file that cannot be read is not uploaded, and the server keeps its copy.
+         local = NewFolder();
+         File.WriteAllText(Path.Combine(local, "locked.txt"), "old");
+         File.WriteAllText(Path.Combine(ftp.Root, "locked.txt"), "kept");
+         asf = Sync(local);
+         using (FileStream locked = new FileStream(Path.Combine(local, "locked.txt"), FileMode.Open, FileAccess.Write, FileShare.None))
+         {
+            locked.WriteByte(33);
+            locked.Flush();
+            WaitFor(() => asf.Status == "ERROR");
+            Assert.Equal("kept", Remote("locked.txt"));
+         }
       }
 
       [Fact]
@@ -179,8 +203,10 @@ namespace AutoSync.Tests
             return Remote("form.txt") == "form" && tree.Nodes[0].BackColor == Color.Yellow && Find(form, "labelStatus").Text == "Status: OK";
          });
 
+         int sessions = Sessions();
          ((Button)Find(form, "buttonRemove")).PerformClick();
          Assert.Empty(tree.Nodes);
+         Assert.True(Sessions() < sessions);
          form.Close();
       }
    }
