@@ -3,7 +3,8 @@
 //
 // Description:  Stand-in for the outside FTP client library that AutoSyncFolder
 //               uses, with only the members it calls.  The protocol itself is
-//               handed to NuGet's FluentFTP.  Every failure throws.
+//               handed to NuGet's FluentFTP.  Every failure throws,
+//               but Quit, which closes the session whatever the reply.
 //*****************************************************************************
 
 using System.Net;
