@@ -355,8 +355,7 @@ namespace AutoSync
 
       private string NavigateToParentDirectory(string path)
       {
-         string p = path;
-         string[] list = p.Split('\\');
+         string[] list = path.Split('\\');
          for (int i = 0; i < list.Length - 1; i++)
          {
             if (i == 0)
