@@ -1,7 +1,7 @@
 //*****************************************************************************
 // SyncTests
 //
-// Description:  The jobs of AutoSyncFolder and Form1 against Debian's
+// Description:  Tests of AutoSyncFolder and Form1 against Debian's
 //               pyftpdlib, run on 127.0.0.1:21 over a fresh temporary folder.
 //*****************************************************************************
 
